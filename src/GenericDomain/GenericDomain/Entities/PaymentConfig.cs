@@ -11,6 +11,7 @@ namespace LANBERO.GenericDomain.Entities
         {
 
         }
+        [System.Diagnostics.CodeAnalysis.SetsRequiredMembers]
         public PaymentConfigBox(string paymentName, string data)
         {
             PaymentName = paymentName;

@@ -1,0 +1,13 @@
+namespace LANBERO.Domain.Common;
+
+public abstract class AggregateRoot : DomainEntity
+{
+    protected AggregateRoot()
+    {
+    }
+
+    protected AggregateRoot(Guid id)
+    {
+        Id = id;
+    }
+}

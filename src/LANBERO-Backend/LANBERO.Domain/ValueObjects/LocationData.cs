@@ -1,0 +1,5 @@
+namespace LANBERO.Domain.ValueObjects;
+
+public class LocationData
+{
+}

@@ -1,0 +1,3 @@
+namespace LANBERO.Domain.ValueObjects;
+
+public record Money(decimal Amount, string Currency);

@@ -1,0 +1,5 @@
+namespace LANBERO.Shared.Enums;
+
+public enum PaymentType
+{
+}
