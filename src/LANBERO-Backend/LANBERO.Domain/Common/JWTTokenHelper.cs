@@ -8,7 +8,7 @@ namespace LANBERO.Domain.Common;
 /// <summary>Writes and validates the HMAC-SHA256 signed JWTs of sign-in.</summary>
 public static class JWTTokenHelper
 {
-    public static readonly TimeSpan TokenLifetime = TimeSpan.FromHours(1);
+    private static readonly TimeSpan TokenLifetime = TimeSpan.FromHours(1);
 
     public class JwtConfig
     {
