@@ -14,7 +14,7 @@ public record EmailAddress
 
     public static Result<EmailAddress> Create(string email)
     {
-        if (string.IsNullOrWhiteSpace(email) || !MailAddress.TryCreate(email, out var parsed) || parsed.Address != email)
+        if (!MailAddress.TryCreate(email, out var parsed) || parsed.Address != email)
         {
             return Result<EmailAddress>.Failure($"'{email}' is not a valid email address.");
         }
