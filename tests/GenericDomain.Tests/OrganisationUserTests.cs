@@ -23,6 +23,7 @@ public class OrganisationUserTests
         Assert.Same(parent, organisation.ParentOrganisation);
         Assert.Equal(2, organisation.Admins.Count);
         Assert.Same(user, organisation.Admins.First().Admin);
+        Assert.NotEqual(parent.WebHookApiKey, organisation.WebHookApiKey);
         Assert.Throws<ArgumentException>(() => new UserOrganisation(""));
         Assert.Throws<ArgumentNullException>(() => organisation.SetAdminUser(null!));
     }

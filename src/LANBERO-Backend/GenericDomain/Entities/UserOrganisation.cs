@@ -2,6 +2,7 @@ using LANBERO.Domain.Common;
 using LANBERO.Domain.Guards;
 using LANBERO.Domain.ValueObjects;
 using LANBERO.Shared.Enums;
+using Utilities;
 
 namespace LANBERO.GenericDomain.Entities
 {
@@ -20,7 +21,7 @@ namespace LANBERO.GenericDomain.Entities
         {
             Guard.Against.NullOrEmpty(name);
             Name = name;
-            WebHookApiKey = "12345667";
+            WebHookApiKey = CodeGeneratorUtility.GetTripCode("", 32, true);
             ExternalUserId = "986696969";
         }
 
