@@ -39,7 +39,7 @@ namespace LANBERO.GenericDomain.Entities
         {
             BillingCycle = billingCycle;
         }
-        public void SetModey(Money money)
+        public void SetMoney(Money money)
         {
             Money = money;
         }
