@@ -76,13 +76,12 @@ namespace LANBERO.GenericDomain.Entities
 
         public static PaymentItem Create(string name, PaymentType paymentType, IList<PaymentItemConfig> configValues)
         {
-            var configs = configValues;
             var item = new PaymentItem
             {
                 Name = name,
                 PaymentType = paymentType,
             };
-            item.AddConfigItems(configs);
+            item.AddConfigItems(configValues);
             return item;
         }
         public bool IsActive { get; private set; }

@@ -18,8 +18,7 @@ public class UserImportFile : DomainEntity
     public static UserImportFile Create(string fileLocation)
     {
         Guard.Against.NullOrEmpty(fileLocation);
-        var entity = new UserImportFile { FileLocation = fileLocation };
-        return entity;
+        return new UserImportFile { FileLocation = fileLocation };
     }
 
     public void SetOrganisation(UserOrganisation organisation)
