@@ -12,7 +12,7 @@ namespace LANBERO.GenericDomain.Entities
         public static UserRoleMapping Create(User user, UserRoleType userRoleType)
         {
             return new UserRoleMapping()
-            { User = user, RoleId = userRoleType!.Id, UserId = user!.Id };
+            { User = user, RoleId = userRoleType.Id, UserId = user.Id };
         }
 
         public Guid UserId { get; private set; }
